@@ -27,7 +27,7 @@ namespace BraraVel {
       if ((Options & TimerFormatOptions.UseSecondHundredths) == TimerFormatOptions.UseSecondHundredths)
         Result.Append(Seconds.ToString("00.00", UsFormatProvider));
       else
-        Result.Append(Seconds.ToString("00"));
+        Result.Append(Math.Truncate(Seconds).ToString("00"));
       return Result.ToString();
     }
 

@@ -23,6 +23,25 @@ namespace BraraVel
   }
 
   /// <summary>
+  /// Implemented by the host: opens a video file for frame-by-frame reading.
+  /// </summary>
+  [Guid("6D8E0F21-4A3B-4C5D-9E7F-1A2B3C4D5E6F"),
+  InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+  public interface IVideoFrameGrabberFactory
+  {
+    IVideoFrameGrabber CreateVideoFrameGrabber(string VideoFilePath);
+  }
+
+  /// <summary>
+  /// A component whose shown frame follows a position that is set from outside.
+  /// </summary>
+  public interface IMediaPosition
+  {
+    TimeSpan CurrentPosition { get; set; }
+    TimeSpan Duration { get; }
+  }
+
+  /// <summary>
   /// A result holds either a bitmap or an error text.
   /// </summary>
   public struct ImageData

@@ -17,14 +17,13 @@ namespace BraraVel {
     /// <summary>
     /// Gets the value of the attribute with the given name from the XElement.
     /// </summary>
-    /// <returns>The value of the attribute or an empty string if the attribute does not exist.</returns>
+    /// <returns>The value of the attribute or DefaultValue if the attribute does not exist.</returns>
     /// <param name="Element">The XElement from which to get the attribute.</param>
     /// <param name="AttrName">The name of the attribute.</param>
     /// <param name="DefaultValue">Default value.</param>
     public static string GetAttr(this XElement Element, string AttrName, string DefaultValue) {
-      // DefaultValue is not used: a missing attribute always gives an empty string.
       var a = Element.Attribute(AttrName);
-      return (a == null) ? "" : a.Value;
+      return (a == null) ? DefaultValue : a.Value;
     }
 
     /// <summary>

@@ -57,7 +57,7 @@ namespace SlideProducer
 			FormLayoutProperties fp = SlideProject.ProjectProperties.FormLayoutProperties;
 
 			// Full screen ignores the size unit and any stored sizes.
-			if (fp.LayoutMode == LayoutMode.Fullscreen)  {
+			if (fp.LayoutMode == FormLayoutMode.Fullscreen)  {
 				WindowState = System.Windows.WindowState.Maximized;
 				WindowStyle = System.Windows.WindowStyle.None;
 

@@ -736,7 +736,7 @@ namespace SlideShowProject
             if (ItemElement != null)
             {
                 // Duration is stored in milliseconds.
-                Item.Duration = TimeSpan.FromMilliseconds(Parsers.ParseDouble(XElementEx.GetAttr(ItemElement, "Duration"), MotionEffectProperties.DefaultDuration.Milliseconds));
+                Item.Duration = TimeSpan.FromMilliseconds(Parsers.ParseDouble(XElementEx.GetAttr(ItemElement, "Duration"), MotionEffectProperties.DefaultDuration.TotalMilliseconds));
                 Item.DurationType = MotionEffectDurationTypeStringConverter.Convert(XElementEx.GetAttr(ItemElement, "DurationType"), MotionEffectDurationType.Default);
                 Item.StartingPosition = ReadMotionEffectPosition(ItemElement.Element("StartingPosition"));
                 Item.EndingPosition = ReadMotionEffectPosition(ItemElement.Element("EndingPosition"));

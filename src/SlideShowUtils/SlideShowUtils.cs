@@ -15,13 +15,13 @@ namespace SlideShowUtils
             Result.StartingPosition = new MotionEffectPosition(
                 BraraVel.Utils.RandomFromRange(RandomRange.StartingFromPosition.Zoom, RandomRange.StartingToPosition.Zoom),
                 BraraVel.Utils.RandomFromRange(RandomRange.StartingFromPosition.PanHorz, RandomRange.StartingToPosition.PanHorz),
-                BraraVel.Utils.RandomFromRange(RandomRange.StartingFromPosition.PanHorz, RandomRange.StartingToPosition.PanHorz),
+                BraraVel.Utils.RandomFromRange(RandomRange.StartingFromPosition.PanVert, RandomRange.StartingToPosition.PanVert),
                 BraraVel.Utils.RandomFromRange(RandomRange.StartingFromPosition.RotateAngle, RandomRange.StartingToPosition.RotateAngle)
             );
             Result.EndingPosition = new MotionEffectPosition(
                 BraraVel.Utils.RandomFromRange(RandomRange.EndingFromPosition.Zoom, RandomRange.EndingToPosition.Zoom),
                 BraraVel.Utils.RandomFromRange(RandomRange.EndingFromPosition.PanHorz, RandomRange.EndingToPosition.PanHorz),
-                BraraVel.Utils.RandomFromRange(RandomRange.EndingFromPosition.PanHorz, RandomRange.EndingToPosition.PanHorz),
+                BraraVel.Utils.RandomFromRange(RandomRange.EndingFromPosition.PanVert, RandomRange.EndingToPosition.PanVert),
                 BraraVel.Utils.RandomFromRange(RandomRange.EndingFromPosition.RotateAngle, RandomRange.EndingToPosition.RotateAngle)
             );
             Result.DurationType = MotionEffectDurationType.Default;

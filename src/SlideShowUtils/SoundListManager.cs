@@ -97,7 +97,7 @@ namespace SlideShowUtils
                 {
                     currentItemIndex = value;
                     var filePath = SoundProperties.SoundList[value].FilePath;
-                    MediaElement.Source = new Uri(BraraVel.Utils.FixPath(filePath), UriKind.Relative);
+                    MediaElement.Source = new Uri(BraraVel.Utils.FixPath(filePath), UriKind.RelativeOrAbsolute);
                 }
                 UpdateMediaElementState();
             }

@@ -24,10 +24,6 @@ namespace EvdaLor.Animation
             return Animate(element, prop, pennerDa, durationMS, null, null, callbackFunc);
         }
 
-        /// <summary>
-        /// accel and decel are accepted but not passed on, so this animation always runs with zero
-        /// acceleration and deceleration ratios.
-        /// </summary>
         public static AnimationClock AnimateDouble(DependencyObject element, DependencyProperty prop, double? from, double to, int durationMS, double? accel, double? decel, EventHandler callbackFunc)
         {
             var fromVal = Double.IsNaN((double)element.GetValue(prop)) ? 0.0 : (double)element.GetValue(prop); //Element's starting prop value
@@ -35,7 +31,7 @@ namespace EvdaLor.Animation
             doubleAnim.From = from ?? fromVal;
             doubleAnim.To = to;
 
-            return Animate(element, prop, doubleAnim, durationMS, null, null, callbackFunc);
+            return Animate(element, prop, doubleAnim, durationMS, accel, decel, callbackFunc);
         }
 
         private static AnimationClock Animate(DependencyObject animatable, DependencyProperty prop, AnimationTimeline anim, int duration, double? accel, double? decel, EventHandler func)

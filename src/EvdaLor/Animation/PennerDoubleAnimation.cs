@@ -75,6 +75,27 @@ namespace EvdaLor.Animation
             AnimationType = type;
         }
 
+        public static readonly DependencyProperty FromValueProperty = DependencyProperty.Register(
+            "FromValue", typeof(double?), typeof(PennerDoubleAnimation), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty ToValueProperty = DependencyProperty.Register(
+            "ToValue", typeof(double?), typeof(PennerDoubleAnimation), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty AnimationTypeProperty = DependencyProperty.Register(
+            "AnimationType", typeof(Equations), typeof(PennerDoubleAnimation), new PropertyMetadata(Equations.Linear));
+
+        /// <summary>
+        /// How far the Back tweens overshoot.
+        /// </summary>
+        public static readonly DependencyProperty BackMagnitudeProperty = DependencyProperty.Register(
+            "BackMagnitude", typeof(double), typeof(PennerDoubleAnimation), new PropertyMetadata(1.70158));
+
+        public double BackMagnitude
+        {
+            get { return (double)GetValue(BackMagnitudeProperty); }
+            set { SetValue(BackMagnitudeProperty, value); }
+        }
+
         public double? FromValue
         {
             get { return (double?)GetValue(FromValueProperty); }
@@ -189,16 +210,13 @@ namespace EvdaLor.Animation
 
         double BounceEaseIn(double t, double b, double c)
         {
-            // Mirrors BounceEaseOut in time; here c is the end value, so the mirrored call uses
-            // 0..c and adds b, which only lands on c when b is 0.
-            return c - BounceEaseOut(1d - t, 0, c) + b;
+            // Mirrors BounceEaseOut in time and value, so it runs from b to c.
+            return c - BounceEaseOut(1d - t, b, c) + b;
         }
 
-        /// <summary>
-        /// Unlike most tweens here, c is added to b as a change, not treated as an end value.
-        /// </summary>
         double BounceEaseOut(double t, double b, double c)
         {
+            c -= b;
             // The four parabolas hit 1 at 1/2.75, 2/2.75 and 2.5/2.75; the constants .75, .9375
             // and .984375 are each bounce's lowest point.
             if ((t /= 1) < (1 / 2.75))

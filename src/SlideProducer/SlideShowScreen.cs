@@ -477,7 +477,10 @@ namespace SlideProducer
 			}
 		}
 
-		private void ReleaseAll()
+		/// <summary>
+		/// Stops and releases every slide that is shown.
+		/// </summary>
+		internal void ReleaseAll()
 		{
 			if (Current != null)
 				EndTransition(Current);

@@ -88,6 +88,7 @@ namespace SlideProducerLib
 
     public void Done()
     {
+      Screen.ReleaseAll();
       if (FrameSource != null)
         FrameSource.Dispose();
       FrameSource = null;

@@ -310,6 +310,10 @@ namespace SlideProducer
 			Current.Motion.PrepareMotion();
 			Current.ComponentTimeline.Begin(ParentElement, true);
 			Current.ComponentTimeline.Pause(ParentElement);
+			// Begin and Pause take effect on the next tick: the encoder lets it run, so every
+			// storyboard stands paused at 0 before it is seeked.
+			if (WorkMode == WorkMode.Encoder)
+				Dispatcher.Invoke(DispatcherPriority.Background, new Action(delegate { }));
 
 			SlideItem Next = Item.NextSlideItem;
 			if (ImagePrefetcher != null && Next != null && !string.IsNullOrEmpty(Next.ImageFilePath))

@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 using System.Xml.Linq;
 using BraraVel;
@@ -69,6 +70,17 @@ namespace SlideProducer.Tests
       Assert.Equal(9L, Parsers.ParseInt64("", 9));
       Assert.Equal(new[] { "a", " b", "c" }, Parsers.ParseSet("[a, b,c]"));
       Assert.Empty(Parsers.ParseSet("[]"));
+    }
+
+    [Fact]
+    public void SampleShowWritesEverySetSoTheReaderKeepsEachName()
+    {
+      XDocument Sample = XDocument.Load("Sample.ssx");
+      foreach (XAttribute Attr in Sample.Descendants().Attributes().Where(A => A.Value.StartsWith("[")))
+      {
+        foreach (string Name in Parsers.ParseSet(Attr.Value))
+          Assert.Equal(Name.Trim(), Name);
+      }
     }
   }
 }

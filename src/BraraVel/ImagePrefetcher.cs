@@ -16,14 +16,14 @@ namespace BraraVel
     private const int ImageCount = 5;
 
     private IImageLoader ImageLoader;
-    private Dictionary<string, ImageData> ImageDataDictionary;
+    private OrderedDictionary<string, ImageData> ImageDataDictionary;
 
     private LoadingTask Task;
 
     public ImagePrefetcher(IImageLoader AImageLoader)
     {
       ImageLoader = AImageLoader;
-      ImageDataDictionary = new Dictionary<string, ImageData>(ImageCount);
+      ImageDataDictionary = new OrderedDictionary<string, ImageData>(ImageCount);
     }
 
     /// <summary>
@@ -33,8 +33,11 @@ namespace BraraVel
     /// </summary>
     public void PrefetchImage(string ImageFilePath)
     {
-      if (ImageDataDictionary.ContainsKey(ImageFilePath))
-        return;
+      lock (ImageDataDictionary)
+      {
+        if (ImageDataDictionary.ContainsKey(ImageFilePath))
+          return;
+      }
       if (Task != null && Task.IsLoading(ImageFilePath))
         return;
       if (Task != null)
@@ -43,17 +46,23 @@ namespace BraraVel
     }
 
     /// <summary>
-    /// On a cache miss the image is loaded synchronously on the caller's thread and then cached.
+    /// A path that the prefetch task is loading is waited for. On a cache miss the image is loaded
+    /// synchronously on the caller's thread and then cached.
     /// </summary>
     public ImageData GetImage(string ImageFilePath)
     {
       ImageData ImageData;
-      if (ImageDataDictionary.ContainsKey(ImageFilePath))
-        ImageData = ImageDataDictionary[ImageFilePath];
-      else
+      if (Task != null && Task.IsLoading(ImageFilePath))
+        Task.Wait();
+      lock (ImageDataDictionary)
       {
-        ImageData = LoadImage(ImageFilePath, ImageLoader);
-        AddToDictionary(ImageFilePath, ImageData);
+        if (ImageDataDictionary.ContainsKey(ImageFilePath))
+          ImageData = ImageDataDictionary[ImageFilePath];
+        else
+        {
+          ImageData = LoadImage(ImageFilePath, ImageLoader);
+          AddToDictionary(ImageFilePath, ImageData);
+        }
       }
       return ImageData;
     }
@@ -108,15 +117,21 @@ namespace BraraVel
       return new ImageData() { BitmapSource = BitmapSource, ErrorMessage = ErrorMessage };
     }
 
+    /// <summary>
+    /// A full cache drops its oldest image first.
+    /// </summary>
     private void AddToDictionary(string ImageFilePath, ImageData ImageData)
     {
-      if (ImageDataDictionary.Count > ImageCount)
+      lock (ImageDataDictionary)
       {
-        string LastKey = ImageDataDictionary.Last().Key;
-        ImageDataDictionary.Remove(LastKey);
+        if (ImageDataDictionary.Count >= ImageCount)
+        {
+          string FirstKey = ImageDataDictionary.First().Key;
+          ImageDataDictionary.Remove(FirstKey);
+        }
+        // Dictionary.Add throws on a path that is already a key.
+        ImageDataDictionary.Add(ImageFilePath, ImageData);
       }
-      // Dictionary.Add throws on a path that is already a key.
-      ImageDataDictionary.Add(ImageFilePath, ImageData);
     }
 
     private LoadingTask RunNewLoadingTask(string ImageFilePath, IImageLoader ImageLoader)

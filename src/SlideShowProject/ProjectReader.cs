@@ -130,7 +130,7 @@ namespace SlideShowProject
             {"fcLastSlide", FullScreenCommands.fcLastSlide},
             {"fcPause", FullScreenCommands.fcPause},
             {"fcGoto", FullScreenCommands.fcGoto},
-            {"fcCopy", FullScreenCommands.fcGoto},
+            {"fcCopy", FullScreenCommands.fcCopy},
             {"fcSave", FullScreenCommands.fcSave},
             {"fcPrint", FullScreenCommands.fcPrint},
             {"fcRotate", FullScreenCommands.fcRotate},
@@ -480,15 +480,19 @@ namespace SlideShowProject
             bool StretchVideo = TypeConverters.BoolStringConverter.Convert(XElementEx.GetAttr(ComponentPropertiesElement, "StretchVideo"), false);
 
             FrameworkElement VideoElement;
+            // A stretched video fills its area; otherwise it keeps its aspect ratio.
+            Stretch VideoStretch = StretchVideo ? Stretch.Fill : Stretch.Uniform;
 
             // Player mode gets a plain MediaElement; every other mode gets the VideoBox control.
             if (WorkMode == WorkMode.Player)
             {
-                VideoElement = new MediaElement() { Source = new Uri(VideoFilePath, UriKind.RelativeOrAbsolute) };
+                VideoElement = new MediaElement() { Source = new Uri(VideoFilePath, UriKind.RelativeOrAbsolute), Stretch = VideoStretch };
             }
             else
             {
-                VideoElement = new AnControls.VideoBox(VideoFilePath);
+                AnControls.VideoBox VideoBox = new AnControls.VideoBox(VideoFilePath);
+                VideoBox.MainImage.Stretch = VideoStretch;
+                VideoElement = VideoBox;
             }
 
             // NaN width and height mean Auto. Together with Stretch alignment and a zero margin,
@@ -501,6 +505,8 @@ namespace SlideShowProject
                 VideoElement.HorizontalAlignment = HorizontalAlignment.Stretch;
                 VideoElement.VerticalAlignment = VerticalAlignment.Stretch;
             }
+            else
+                ProcessComponentLocation(ComponentPropertiesElement, VideoElement, DesignWindowSize, true);
 
             return VideoElement;
         }
@@ -542,8 +548,8 @@ namespace SlideShowProject
             FrameworkElement.VerticalAlignment = VertPositionRelation;
             FrameworkElement.Margin = new Thickness(markerLeft, markerTop, 0.0, 0.0);
 
-            // Only the image box passes true. Captions keep their content-driven size and ignore
-            // the stored Width/Height.
+            // Only the image and video boxes pass true. Captions keep their content-driven size and
+            // ignore the stored Width/Height.
             if (UseSize)
             {
                 FrameworkElement.Width = markerWidth;
@@ -964,10 +970,13 @@ namespace SlideShowProject
                         {
                             BitmapImage bi = new BitmapImage();
                             bi.BeginInit();
+                            // Read whole at EndInit, so the file can be closed right after it.
+                            bi.CacheOption = BitmapCacheOption.OnLoad;
                             // The file is opened directly, so a missing or unreadable picture
                             // raises from FileStream here instead of being skipped.
                             bi.StreamSource = new FileStream(PictureFilePath, FileMode.Open, FileAccess.Read);
                             bi.EndInit();
+                            bi.StreamSource.Close();
                             pb.ImageSource = bi;
 
                             if (ViewMode == PictureViewMode.Tile)

@@ -30,9 +30,9 @@ namespace SlideShowProject
     fcPause = 16,
     fcGoto = 32,
     /// <summary>
-    /// Shares the bit with fcGoto, so testing either flag also matches the other.
+    /// The highest bit in use; a new command needs the next power of two.
     /// </summary>
-    fcCopy = 32, // = fcGoto
+    fcCopy = 65536,
     fcSave = 64,
     fcPrint = 128,
     fcRotate = 256,
@@ -42,9 +42,6 @@ namespace SlideShowProject
     fcShowCaptions = 4096,
     fcMute = 8192,
     fcVolume = 16384,
-    /// <summary>
-    /// The highest bit in use; a new command needs the next power of two.
-    /// </summary>
     fcClose = 32768
   }
 

@@ -69,7 +69,7 @@ namespace SlideShowUtils
 
         /// <summary>
         /// When the effect type is None, Init is skipped and MotionTimeline stays null; every
-        /// motion method checks for that, but IsStopped does not.
+        /// motion method checks for that, and IsStopped is then false, as in TransitionAdapter.
         /// </summary>
         public MotionAdapter(FrameworkElement AParentElement, int Idx, MotionEffectProperties MotionEffectProperties, TimeSpan SlideDuration)
         {
@@ -171,7 +171,7 @@ namespace SlideShowUtils
 
         public bool IsStopped
         {
-            get { return MotionTimeline.GetCurrentState(ParentElement) == ClockState.Stopped; }
+            get { return MotionTimeline != null && MotionTimeline.GetCurrentState(ParentElement) == ClockState.Stopped; }
         }
 
         /// <summary>

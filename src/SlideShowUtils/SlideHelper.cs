@@ -66,8 +66,7 @@ namespace SlideShowUtils
         }
 
         /// <summary>
-        /// Builds the caption as vector geometry instead of a TextBlock; sizing here scales only by
-        /// DPI, with no point-to-DIP factor.
+        /// Builds the caption as vector geometry instead of a TextBlock, sized as the TextBlock is.
         /// </summary>
         public static FrameworkElement CreateCaptionAsPath(string Caption, CaptionProperties CaptionProperties, int ScreenPixelsPerInch)
         {
@@ -78,9 +77,7 @@ namespace SlideShowUtils
             Panel.Children.Add(Border);
             var Path = new Path();
 
-            double dFontSize = CaptionProperties.TextProperties.FontSize * (ScreenPixelsPerInch / 96.0);
-            // The DPI factor is applied a second time here, so 12 at 120 DPI becomes 12 × 1.25 ×
-            // 1.25 = 18.75.
+            double dFontSize = CaptionProperties.TextProperties.FontSize * (96.0 / 72.0);
             double Size = dFontSize * (ScreenPixelsPerInch / 96.0);
             var Typeface = new Typeface(new FontFamily(CaptionProperties.TextProperties.FontName), CaptionProperties.TextProperties.FontStyle, CaptionProperties.TextProperties.FontWeight, FontStretches.Normal);
             Brush Foreground = new SolidColorBrush(CaptionProperties.TextProperties.ForeColor);

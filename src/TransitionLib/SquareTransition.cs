@@ -73,7 +73,7 @@ namespace TransitionLib
 				// restored.
 				while (SquareList.Count > SquareRemainCount)
 				{
-					int i = (int)(Random.NextDouble() * SquareList.Count - 1);
+					int i = (int)(Random.NextDouble() * SquareList.Count);
 					// Each square's brush and pen are replaced rather than changed, because the
 					// shared Brushes.White instance is frozen.
 					SquareList[i].Brush = new SolidColorBrush(Colors.Transparent);

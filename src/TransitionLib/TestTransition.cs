@@ -34,8 +34,9 @@ namespace TransitionLib
 
 		protected override void ProgressChanged()
 		{
-			// Progress can change before ConnectTo, so without this check the hosts would be null.
-			if (!IsConnected())
+			// Progress can change before ConnectTo, or outside the transition while there is no mask,
+			// so without this check the hosts or the mask would be null.
+			if (!IsConnected() || NewSlideHost.OpacityMask == null)
 			{
 				return;
 			}

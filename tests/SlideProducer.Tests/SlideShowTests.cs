@@ -50,6 +50,7 @@ namespace SlideProducer.Tests
       Assert.True(FullScreenCommandsHelper.HasFlag(Commands, FullScreenCommands.fcNext | FullScreenCommands.fcPause));
       Assert.False(FullScreenCommandsHelper.HasFlag(Commands, FullScreenCommands.fcNext | FullScreenCommands.fcPrev));
       Assert.False(FullScreenCommandsHelper.HasFlag(Commands, FullScreenCommands.fcClose));
+      Assert.False(FullScreenCommandsHelper.HasFlag(FullScreenCommands.fcGoto, FullScreenCommands.fcCopy));
     }
   }
 }

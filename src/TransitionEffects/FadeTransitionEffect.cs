@@ -10,11 +10,11 @@ namespace TransitionEffects
     {
         public FadeTransitionEffect()
         {
-            PixelShader p2 = new PixelShader();
+            PixelShader Shader = new PixelShader();
             // The .ps file must be included as a resource under this path, or the shader cannot be
             // loaded.
-            p2.UriSource = Effects.Global.MakePackUri("Effects/CompiledEffects/FadeTransitionEffect.ps");
-            PixelShader = p2;
+            Shader.UriSource = Effects.Global.MakePackUri("Effects/CompiledEffects/FadeTransitionEffect.ps");
+            PixelShader = Shader;
         }
     }
 }

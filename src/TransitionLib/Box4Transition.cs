@@ -31,17 +31,14 @@ namespace TransitionLib
 				// Each corner box grows to half the template size at most; at progress 0.6 with
 				// Out, each box is scaled by 0.3.
 				double size = ((Direction == Box4Direction.Out) ? Progress : 1 - Progress) / 2;
-				double horz = size;
 				for (int i = 0; i < RectTransforms.Count; i++)
 				{
-					// The name is inverted: true marks even indices, which with the four corners
-					// in enumeration order are every other corner.
-					bool odd = (i % 2) == 0;
+					bool even = (i % 2) == 0;
 					ScaleTransform scale = RectTransforms[i];
 					// In Spiral mode, alternate boxes keep one side at full half size, so they
 					// grow as strips along alternate edges.
-					scale.ScaleX = ((TransitionType == Box4TransitionType.Spiral && !odd) ? 0.5 : size);
-					scale.ScaleY = ((TransitionType == Box4TransitionType.Spiral && odd) ? 0.5 : horz);
+					scale.ScaleX = ((TransitionType == Box4TransitionType.Spiral && !even) ? 0.5 : size);
+					scale.ScaleY = ((TransitionType == Box4TransitionType.Spiral && even) ? 0.5 : size);
 				}
 			}
 		}

@@ -103,9 +103,8 @@ namespace BraraVel
     /// </summary>
     private static ImageData LoadImage(string ImageFilePath, IImageLoader ImageLoader)
     {
-      IImageBuffer ImageBuffer = null;
-      string ErrorMessage = "";
-      ImageBuffer = ImageLoader.LoadImage(ImageFilePath, out ErrorMessage);
+      string ErrorMessage;
+      IImageBuffer ImageBuffer = ImageLoader.LoadImage(ImageFilePath, out ErrorMessage);
       BitmapSource BitmapSource = null;
       if (string.IsNullOrEmpty(ErrorMessage))
       {

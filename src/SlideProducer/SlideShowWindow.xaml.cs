@@ -72,7 +72,7 @@ namespace SlideProducer
 			// The work area excludes the task bar, so percentages and centring use only the usable
 			// screen area.
 			Rect Area = SystemParameters.WorkArea;
-			ScreenAreaSize = new Size(Area.Width, SystemParameters.WorkArea.Height);
+			ScreenAreaSize = new Size(Area.Width, Area.Height);
 
 			// Displayed in percent of screen size
 

@@ -237,13 +237,11 @@ namespace SlideShowProject
 
         private static SlideProject CreateSlideProject(XDocument Document, WorkMode WorkMode)
         {
-            XDeclaration Declaration = Document.Declaration;
             // Replaces the declaration on the in-memory document only. The tree is already parsed,
             // so this does not change how it is read.
             Document.Declaration = new XDeclaration("1.0", "utf-8", "yes");
 
             SlideProject Project = new SlideProject();
-            XElementEx.GetAttr(Document.Root, "Version");
 
             SlideItem SlideItem;
 

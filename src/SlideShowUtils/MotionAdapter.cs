@@ -124,7 +124,7 @@ namespace SlideShowUtils
             // All four animations start together and share one duration, so pan, zoom and rotation
             // finish at the same moment.
             TimeSpan StartTime = TimeSpan.Zero;
-            Duration Duration = TimeSpan.Zero;
+            Duration Duration;
             // A custom duration can differ from the slide's duration, so the motion may end before
             // or after the slide does.
             if (MotionEffectItem.DurationType == MotionEffectDurationType.Custom)

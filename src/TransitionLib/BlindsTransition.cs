@@ -60,16 +60,15 @@ namespace TransitionLib
     {
       if (IsConnected() && OldSlideHost.OpacityMask != null)
       {
-        LinearGradientBrush Brush = (LinearGradientBrush)OldSlideHost.OpacityMask;
         // Example: 7 bands and GradientSize 0.03 give a step of 0.1429. At Progress 0, S1 = S2 =
         // band start and the band is white. At Progress 1 both clamp to the band end and the band
         // is transparent. The extra GradientSize of travel lets the edge fully leave the band.
-        double EachStepLength = 1.0/(double)BlindsCount;
+        double EachStepLength = 1.0/BlindsCount;
         for (int i = 0; i < BlindsCount; i++)
         {
-          double StopBegin = EachStepLength*(double)i;
+          double StopBegin = EachStepLength*i;
           double StopEnd = StopBegin + EachStepLength;
-          double Stop = Progress*(EachStepLength + GradientSize) + EachStepLength*(double)i;
+          double Stop = Progress*(EachStepLength + GradientSize) + EachStepLength*i;
           double Stop0 = Stop - GradientSize;
           // Clamping keeps every stop inside its own band, so bands never overlap and the stops
           // stay in ascending order.
@@ -87,10 +86,10 @@ namespace TransitionLib
     {
       LinearGradientBrush Brush = new LinearGradientBrush();
       ElementList.Clear();
-      double EachStepLength = 1.0/(double)BlindsCount;
+      double EachStepLength = 1.0/BlindsCount;
       for (int i = 0; i < BlindsCount; i++)
       {
-        double Stop0 = EachStepLength*(double)i;
+        double Stop0 = EachStepLength*i;
         ElementStops E;
         E.S0 = new GradientStop(Colors.Transparent, Stop0);
         E.S1 = new GradientStop(Colors.Transparent, Stop0);

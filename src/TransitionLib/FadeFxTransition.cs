@@ -34,7 +34,6 @@ namespace TransitionLib
             if (!IsConnected())
                 return;
 
-            (OldSlideHost as ISlideHost).HasContent();
             Effect.Progress = Progress;
         }
 

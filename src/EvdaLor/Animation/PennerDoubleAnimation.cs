@@ -219,7 +219,7 @@ namespace EvdaLor.Animation
             c -= b;
             // The four parabolas hit 1 at 1/2.75, 2/2.75 and 2.5/2.75; the constants .75, .9375
             // and .984375 are each bounce's lowest point.
-            if ((t /= 1) < (1 / 2.75))
+            if (t < (1 / 2.75))
                 return b + c * (7.5625 * (t) * t);
             else if (t < (2 / 2.75))
                 return b + c * (7.5625 * (t -= (1.5 / 2.75)) * t + .75);
@@ -232,7 +232,6 @@ namespace EvdaLor.Animation
         double CircleEaseIn(double t, double b, double c)
         {
             c -= b;
-            t /= 1;
             // A quarter circle; p outside 0..1 would make the square root NaN.
             return -c * (Math.Sqrt(1 - ((t) * t)) - 1) + b;
         }
@@ -264,7 +263,7 @@ namespace EvdaLor.Animation
         {
             c -= b;
             double d = 1, p = 0.3, s = p / 4;
-            return (double)(c * Math.Pow(2, -10 * t) * Math.Sin((t * d - s) * (2 * Math.PI) / p) + c + b);
+            return c * Math.Pow(2, -10 * t) * Math.Sin((t * d - s) * (2 * Math.PI) / p) + c + b;
         }
 
         double ElasticEaseInOut(double t, double b, double c)
@@ -273,8 +272,8 @@ namespace EvdaLor.Animation
             // The period is 1.5 times longer because each half spans half the time.
             double d = 1, p = (0.3 * 1.5), s = p / 4;
 
-            if ((t *= 2) < 1) return (double)-.5 * (c * Math.Pow(2, 10 * (t -= 1)) * Math.Sin((t * d - s) * (2 * Math.PI) / p)) + b;
-            return (double)(c * Math.Pow(2, -10 * (t -= 1)) * Math.Sin((t * d - s) * (2 * Math.PI) / p) * .5 + c + b);
+            if ((t *= 2) < 1) return -.5 * (c * Math.Pow(2, 10 * (t -= 1)) * Math.Sin((t * d - s) * (2 * Math.PI) / p)) + b;
+            return c * Math.Pow(2, -10 * (t -= 1)) * Math.Sin((t * d - s) * (2 * Math.PI) / p) * .5 + c + b;
         }
 
         double ExponentialEaseIn(double t, double b, double c)
@@ -282,13 +281,13 @@ namespace EvdaLor.Animation
             c -= b;
             // Reaches 2^0 = 1 at t = 1 but is about 0.001 at t = 0, so the start is offset
             // slightly from b.
-            return (double)(c * Math.Pow(2, 10 * (t / 1 - 1)) + b);
+            return c * Math.Pow(2, 10 * (t - 1)) + b;
         }
 
         double ExponentialEaseOut(double t, double b, double c)
         {
             c -= b;
-            return c * (-Math.Pow(2, -10 * t / 1) + 1) + b;
+            return c * (-Math.Pow(2, -10 * t) + 1) + b;
         }
 
         double ExponentialEaseInOut(double t, double b, double c)
@@ -296,21 +295,19 @@ namespace EvdaLor.Animation
             c -= b;
             // Each half covers half the distance; the exponential terms leave about a 0.05% gap at
             // both ends.
-            if ((t /= 0.5) < 1) return (double)(c / 2 * Math.Pow(2, 10 * (t - 1)) + b);
-            return (double)(c / 2 * (-Math.Pow(2, -10 * --t) + 2) + b);
+            if ((t /= 0.5) < 1) return c / 2 * Math.Pow(2, 10 * (t - 1)) + b;
+            return c / 2 * (-Math.Pow(2, -10 * --t) + 2) + b;
         }
 
         double QuadraticEaseIn(double t, double b, double c)
         {
             c -= b;
-            t /= 1;
             return c * t * t + b;
         }
 
         double QuadraticEaseOut(double t, double b, double c)
         {
             c -= b;
-            t /= 1;
             return -c * t * (t - 2) + b;
         }
 
@@ -327,14 +324,13 @@ namespace EvdaLor.Animation
         double QuarticEaseIn(double t, double b, double c)
         {
             c -= b;
-            t /= 1;
             return c * t * t * t * t + b;
         }
 
         double QuarticEaseOut(double t, double b, double c)
         {
             c -= b;
-            t = t / 1 - 1;
+            t -= 1;
             return -c * (t * t * t * t - 1) + b;
         }
 
@@ -351,14 +347,13 @@ namespace EvdaLor.Animation
         double QuinticEaseIn(double t, double b, double c)
         {
             c -= b;
-            t /= 1;
             return c * t * t * t * t * t + b;
         }
 
         double QuinticEaseOut(double t, double b, double c)
         {
             c -= b;
-            t = t / 1 - 1;
+            t -= 1;
             return c * (t * t * t * t * t + 1) + b;
         }
 
@@ -379,17 +374,17 @@ namespace EvdaLor.Animation
         double SineEaseIn(double t, double b, double c)
         {
             // Starting at cos 0 = 1 keeps the value at b at p = 0 and reaching c at p = 1.
-            return -(c-b) * Math.Cos(t/1 * (Math.PI/2)) + (c-b) + b;
+            return -(c-b) * Math.Cos(t * (Math.PI/2)) + (c-b) + b;
         }
 
         double SineEaseInOut(double t, double b, double c)
         {
-            return -(c - b) / 2 * (Math.Cos(Math.PI * t / 1) - 1) + b;
+            return -(c - b) / 2 * (Math.Cos(Math.PI * t) - 1) + b;
         }
 
         double SineEaseOut(double t, double b, double c)
         {
-            return (c - b) * Math.Sin(t/1 * (Math.PI/2)) + b;
+            return (c - b) * Math.Sin(t * (Math.PI/2)) + b;
         }
 
         #endregion

@@ -394,7 +394,7 @@ namespace SlideShowProject
             properties.TextProperties.FontName = ComponentPropertiesElement.GetAttrByPath("Font.Name");
             // The sign is dropped, so heights -16 and 16 both give a font size of 16. 16 is also
             // used when no height is stored.
-            properties.TextProperties.FontSize = Math.Abs(Parsers.ParseDouble(ComponentPropertiesElement.GetAttrByPath("Font.Height"), 16.0));
+            properties.TextProperties.FontSize = Math.Abs(Parsers.ParseDouble(ComponentPropertiesElement.GetAttrByPath("Font.Height"), TextProperties.DefaultFontSize));
 
             DelphiFontStyle FontStyle = ParseFontStyle(ComponentPropertiesElement.GetAttrByPath("Font.Style"));
             // Only bold and italic are mapped. Underline and strike-out are parsed into the set
@@ -662,7 +662,7 @@ namespace SlideShowProject
             FormLayoutProperties LayoutProperties = new FormLayoutProperties();
 
             LayoutProperties.LayoutMode = FormLayoutModeStringConverter.Convert(XElementEx.GetAttr(Element, "LayoutMode"), FormLayoutMode.Fullscreen);
-            LayoutProperties.MonitorIndex = Parsers.ParseInt32(XElementEx.GetAttr(Element, "MonitorIndex"), -1);
+            LayoutProperties.MonitorIndex = Parsers.ParseInt32(XElementEx.GetAttr(Element, "MonitorIndex"), FormLayoutProperties.DefaultMonitorIndex);
 
             // Both the percent and the pixel size are read, whatever SizeUnit says.
             int PercentWidth = Parsers.ParseInt32(XElementEx.GetAttr(Element, "PercentWidth"), (int)FormLayoutProperties.DefaultPercentSize.Width);
@@ -794,7 +794,7 @@ namespace SlideShowProject
             CaptionProperties.TextAlignment = TextAligmentStringConverter.Convert(XElementEx.GetAttr(CaptionPropertiesElement, "Alignment"), TextAlignment.Center);
             CaptionProperties.TextWrapping = TextWrappingStringConverter.Convert(XElementEx.GetAttr(CaptionPropertiesElement, "WordWrap"), TextWrapping.NoWrap);
 
-            CaptionProperties.Margin = ReadMargins(CaptionPropertiesElement, 10.0);
+            CaptionProperties.Margin = ReadMargins(CaptionPropertiesElement, SlideShowProject.CaptionProperties.DefaultMarginSize);
 
             XElement TextPropertiesElement = CaptionPropertiesElement.Element("TextProperties");
             if (TextPropertiesElement != null)
@@ -803,7 +803,7 @@ namespace SlideShowProject
 
                 TextProperties.FontName = XElementEx.GetAttr(TextPropertiesElement, "FontName", "Tahoma");
                 // Unlike component fonts, FontSize is used as stored, without dropping a sign.
-                TextProperties.FontSize = Parsers.ParseDouble(XElementEx.GetAttr(TextPropertiesElement, "FontSize"), 16.0);
+                TextProperties.FontSize = Parsers.ParseDouble(XElementEx.GetAttr(TextPropertiesElement, "FontSize"), SlideShowProject.TextProperties.DefaultFontSize);
 
                 DelphiFontStyle FontStyle = ParseFontStyle(XElementEx.GetAttr(TextPropertiesElement, "FontStyle"));
 
@@ -826,8 +826,8 @@ namespace SlideShowProject
             if (Element != null)
             {
                 ShadowProperties.DropShadow = TypeConverters.BoolStringConverter.Convert(XElementEx.GetAttr(Element, "DropShadow"), false);
-                ShadowProperties.Depth = Parsers.ParseDouble(XElementEx.GetAttr(Element, "Depth"), 3.0);
-                ShadowProperties.Direction = Parsers.ParseDouble(XElementEx.GetAttr(Element, "Direction"), 315.0);
+                ShadowProperties.Depth = Parsers.ParseDouble(XElementEx.GetAttr(Element, "Depth"), SlideShowProject.ShadowProperties.DefaultDepth);
+                ShadowProperties.Direction = Parsers.ParseDouble(XElementEx.GetAttr(Element, "Direction"), SlideShowProject.ShadowProperties.DefaultDirection);
                 ShadowProperties.Color = Parsers.ParseColor(XElementEx.GetAttr(Element, "Color"), SlideShowProject.ShadowProperties.DefaultColor);
             }
 
@@ -843,8 +843,8 @@ namespace SlideShowProject
                 // These defaults apply only when the element is present. A missing element leaves
                 // ShapeProperties at its own values.
                 ShapeProperties.DrawShape = TypeConverters.BoolStringConverter.Convert(XElementEx.GetAttr(Element, "DrawShape"), true);
-                ShapeProperties.LineThickness = Parsers.ParseDouble(XElementEx.GetAttr(Element, "LineThickness"), 0.0);
-                ShapeProperties.CornerRadius = Parsers.ParseDouble(XElementEx.GetAttr(Element, "RoundedRectangleRadius"), 5.0);
+                ShapeProperties.LineThickness = Parsers.ParseDouble(XElementEx.GetAttr(Element, "LineThickness"), SlideShowProject.ShapeProperties.DefaultLineThickness);
+                ShapeProperties.CornerRadius = Parsers.ParseDouble(XElementEx.GetAttr(Element, "RoundedRectangleRadius"), SlideShowProject.ShapeProperties.DefaultCornerRadius);
 
                 XElement FillBrushElement = Element.Element("FillBrushProperties");
                 if (FillBrushElement != null)
@@ -1027,14 +1027,14 @@ namespace SlideShowProject
             PictureAdornmentProperties.BorderBrush = new SolidColorBrush(BorderColor);
             PictureAdornmentProperties.BorderBrush.Freeze();
 
-            double BorderThickness = Parsers.ParseDouble(XElementEx.GetAttr(Element, "BorderThickness"), 1.0);
+            double BorderThickness = Parsers.ParseDouble(XElementEx.GetAttr(Element, "BorderThickness"), SlideShowProject.PictureAdornmentProperties.DefaultBorderSize);
             PictureAdornmentProperties.BorderThickness = new Thickness(BorderThickness);
 
             Color PaddingColor = Parsers.ParseColor(XElementEx.GetAttr(Element, "PaddingColor"), SlideShowProject.PictureAdornmentProperties.DefaultPaddingColor);
             PictureAdornmentProperties.PaddingBrush = new SolidColorBrush(PaddingColor);
             PictureAdornmentProperties.PaddingBrush.Freeze();
 
-            double PaddingThickness = Parsers.ParseDouble(XElementEx.GetAttr(Element, "PaddingThickness"), 20.0);
+            double PaddingThickness = Parsers.ParseDouble(XElementEx.GetAttr(Element, "PaddingThickness"), SlideShowProject.PictureAdornmentProperties.DefaultPaddingSize);
             PictureAdornmentProperties.Padding = new Thickness(PaddingThickness);
 
             XElement ShadowElement = Element.Element("ShadowProperties");
@@ -1043,10 +1043,10 @@ namespace SlideShowProject
                 PictureAdornmentProperties.ShadowProperties.DropShadow = TypeConverters.BoolStringConverter.Convert(XElementEx.GetAttr(ShadowElement, "DropShadow"), false);
                 // The offset is stored as "Distance", not "Depth", and the direction is always 315
                 // degrees. BlurSize becomes BlurRadius, with 5 as the default.
-                PictureAdornmentProperties.ShadowProperties.Depth = Parsers.ParseDouble(XElementEx.GetAttr(ShadowElement, "Distance"), 3.0);
-                PictureAdornmentProperties.ShadowProperties.Direction = 315.0;
+                PictureAdornmentProperties.ShadowProperties.Depth = Parsers.ParseDouble(XElementEx.GetAttr(ShadowElement, "Distance"), SlideShowProject.ShadowProperties.DefaultDepth);
+                PictureAdornmentProperties.ShadowProperties.Direction = SlideShowProject.ShadowProperties.DefaultDirection;
                 PictureAdornmentProperties.ShadowProperties.Color = Parsers.ParseColor(XElementEx.GetAttr(ShadowElement, "Color"), SlideShowProject.ShadowProperties.DefaultColor);
-                PictureAdornmentProperties.ShadowProperties.BlurRadius = Parsers.ParseDouble(XElementEx.GetAttr(ShadowElement, "BlurSize"), 5.0);
+                PictureAdornmentProperties.ShadowProperties.BlurRadius = Parsers.ParseDouble(XElementEx.GetAttr(ShadowElement, "BlurSize"), SlideShowProject.ShadowProperties.DefaultBlurRadius);
             }
         }
 

@@ -22,11 +22,11 @@ namespace SlideShowProject
         public override void Init()
         {
             // Shadows start off, so CreateDropShadowEffect returns null until DropShadow is set.
-            DropShadow = false;
-            Depth = 3;
+            DropShadow = DefaultDropShadow;
+            Depth = DefaultDepth;
             Direction = DefaultDirection;
             Color = DefaultColor;
-            BlurRadius = 5;
+            BlurRadius = DefaultBlurRadius;
         }
 
         /// <summary>

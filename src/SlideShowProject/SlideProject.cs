@@ -80,8 +80,8 @@ namespace SlideShowProject
 
         public void Init()
         {
-            AdvanceType = AdvanceType.Automatic;
-            PictureViewMode = PictureViewMode.Fit;
+            AdvanceType = DefaultAdvanceType;
+            PictureViewMode = DefaultPictureViewMode;
             Duration = DefaultDuration;
             MotionEffectProperties.Init();
             TransitionEffectProperties.Init();

@@ -22,8 +22,7 @@ namespace SlideShowProject
         public void Init()
         {
             Duration = DefaultDuration;
-            // Sets Random directly rather than through DefaultType; keep the two the same.
-            Type = TransitionEffectType.Random;
+            Type = DefaultType;
             Path = "";
             // Clears the existing list instead of creating a new one, so references held elsewhere
             // see it emptied.

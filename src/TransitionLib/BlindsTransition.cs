@@ -32,7 +32,7 @@ namespace TransitionLib
     public BlindsTransition(Duration ADuration, Rect ATransitionRect) : 
       base(ADuration, ATransitionRect)
     {
-      Direction = BlindsDirection.Vert;
+      Direction = DefaultDirection;
       BlindsCount = DefaultBlindsCount;
       GradientSize = DefaultGradientSize;
       ElementList = new List<ElementStops>(BlindsCount);

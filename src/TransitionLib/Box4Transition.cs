@@ -19,8 +19,8 @@ namespace TransitionLib
 
 		public Box4Transition(Duration ADuration, Rect ATransitionRect) : base(ADuration, ATransitionRect)
 		{
-			Direction = Box4Direction.Out;
-			TransitionType = Box4TransitionType.Spiral;
+			Direction = DefaultDirection;
+			TransitionType = DefaultTransitionType;
 			RectTransforms = new List<ScaleTransform>(4);
 		}
 

@@ -17,8 +17,8 @@ namespace TransitionLib
 
 		public BoxTransition(Duration ADuration, Rect ATransitionRect) : base(ADuration, ATransitionRect)
 		{
-			BoxDirection = BoxDirection.Out;
-			BoxCenterPosition = BoxCenterPosition.Center;
+			BoxDirection = DefaultBoxDirection;
+			BoxCenterPosition = DefaultBoxCenterPosition;
 		}
 
 		protected override void ProgressChanged()

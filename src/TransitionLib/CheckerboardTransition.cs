@@ -33,7 +33,7 @@ namespace TransitionLib
     public CheckerboardTransition(Duration ADuration, Rect ATransitionRect) :
       base(ADuration, ATransitionRect)
     {
-      Direction = CheckerboardDirection.Horz;
+      Direction = DefaultDirection;
     }
 
     public override void OnTransitionStart()

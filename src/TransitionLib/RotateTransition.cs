@@ -47,8 +47,8 @@ namespace TransitionLib
     public RotateTransition(Duration ADuration, Rect ATransitionRect) :
       base(ADuration, ATransitionRect)
     {
-      Kind = RotateKind.Clock;
-      Direction = RotateDirection.Clockwise;
+      Kind = DefaultKind;
+      Direction = DefaultDirection;
       GradientSize = DefaultGradientSize;
     }
 

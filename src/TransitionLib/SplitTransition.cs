@@ -13,7 +13,7 @@ namespace TransitionLib
 
 		public SplitTransition(Duration ADuration, Rect ATransitionRect) : base(ADuration, ATransitionRect)
 		{
-			SplitDirection = SplitDirection.VertIn;
+			SplitDirection = DefaultSplitDirection;
 			GradientSize = DefaultGradientSize;
 		}
 

@@ -13,9 +13,7 @@ namespace TransitionLib
 
 		public WipeTransition(Duration ADuration, Rect ATransitionRect) : base(ADuration, ATransitionRect)
 		{
-			// The direction is always set from a literal here, and it matches
-			// DefaultWipeDirection.
-			WipeDirection = WipeDirection.BottomToTop;
+			WipeDirection = DefaultWipeDirection;
 			GradientSize = DefaultGradientSize;
 		}
 

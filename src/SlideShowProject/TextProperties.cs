@@ -43,10 +43,6 @@ namespace SlideShowProject
 
         public string FontName { get; set; }
         public double FontSize { get; set; }
-        /// <summary>
-        /// Fully qualified here, while Init uses the short FontWeights and FontStyles names from
-        /// the usings.
-        /// </summary>
         public System.Windows.FontWeight FontWeight { get; set; }
         public System.Windows.FontStyle FontStyle { get; set; }
         public System.Windows.Media.Color ForeColor { get; set; }
